@@ -91,7 +91,7 @@ public class FinishLine : MonoBehaviour
             // Skips a second entry while the finish text or completed menu is already showing.
             if (!finishtext.activeSelf && !levelcomptobj.activeSelf)
             {
-                if (LevelManager.StaticInstance.playmode == LevelManager.PlayMode.Arrival)
+                if (LevelManager.StaticInstance.playmode == LevelManager.PlayMode.Arrivial)
                 {
                     GetComponent<MeshRenderer>().enabled = false;
                     finishtext.SetActive(true);
@@ -210,7 +210,7 @@ public class FinishLine : MonoBehaviour
             PlayerPrefs.SetFloat("TDistance", PlayerPrefs.GetFloat("TDistance") + LevelManager.StaticInstance.LevelDist);
             LevelManager.StaticInstance.toHideControllMenu();
             LevelManager.StaticInstance.LevelCompleteMenu();
-            if (LevelManager.StaticInstance.playmode == LevelManager.PlayMode.Arrival)
+            if (LevelManager.StaticInstance.playmode == LevelManager.PlayMode.Arrivial)
             {
                 ArrivalFinished();
             }
@@ -540,7 +540,7 @@ public class FinishLine : MonoBehaviour
             StarCounter = 0;
         }
 
-        if (LevelManager.StaticInstance.playmode == LevelManager.PlayMode.Arrival)
+        if (LevelManager.StaticInstance.playmode == LevelManager.PlayMode.Arrivial)
         {
             PlayerPrefs.SetInt("LevelStarAR" + PlayerPrefs.GetInt(("ArrivalLevelID")), StarCounter);
             // The next level unlocks only when this is the highest unlocked level. Replaying an
