@@ -105,8 +105,10 @@ public static class Player
 		StringBuilder screen = new StringBuilder();
 		screen.Append(SceneManager.GetActiveScene().name).Append(" | coins ").Append(PlayerPrefs.GetInt("Tcoins"));
 		screen.Append("\n  panels: ").Append(string.Join(", ", Scenes.Panels.Where(p => p != null && p.activeInHierarchy).Select(p => p.name)));
-		screen.Append("\n  texts: ").Append(string.Join(", ", Object.FindObjectsOfType<Text>().Where(t => t.text != "").Select(t => t.name + " \"" + t.text + "\"")));
 		LevelSelect levels = Object.FindObjectOfType<LevelSelect>();
+		// The level page's own texts are summed up on its line.
+		var texts = Object.FindObjectsOfType<Text>().Where(t => t.text != "" && (levels == null || !levels.ArrivalLevels.Contains(t.transform.parent?.gameObject)));
+		screen.Append("\n  texts: ").Append(string.Join(", ", texts.Select(t => t.name + " \"" + t.text + "\"")));
 		if (levels != null)
 		{
 			var open = levels.ArrivalLevels.Select((entry, i) => (entry.transform, i))
