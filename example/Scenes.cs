@@ -159,6 +159,7 @@ public static class Scenes
 		finish.levelfailedobj = level.levFailedObj;
 		finish.continueMenuObj = level.continueMenuObj;
 		finish.ControllerObj = level.Controller;
+		// Each level's time: one minute.
 		finish.minutes = 1;
 		Fill(finish);
 
