@@ -62,10 +62,10 @@ public static class Scenes
 		levels.LevelAnim = Many<DOTweenAnimation>(2, "LevelAnim", levels.transform);
 		levels.ArrivalLevels = new GameObject[20];
 		levels.ArrivalbestTime = new Text[20];
+		string[] parts = { "Label", "Unlocked", "Locked", "Part3", "Part4", "Part5", "Star1", "Star2", "Star3" };
 		for (int i = 0; i < 20; i++)
 		{
 			GameObject entry = Child("Level" + (i + 1), menu.LevelPageObj.transform);
-			string[] parts = { "Label", "Unlocked", "Locked", "Part3", "Part4", "Part5", "Star1", "Star2", "Star3" };
 			foreach (string part in parts)
 				Child(part, entry.transform).SetActive(part == "Label" || part == "Locked");
 			levels.ArrivalLevels[i] = entry;

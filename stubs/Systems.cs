@@ -128,7 +128,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
 	}
 
 	public static class Physics
@@ -144,7 +143,6 @@ namespace UnityEngine
 			if (distance > maxDistance)
 				return false;
 			hitInfo.point = origin + d * distance;
-			hitInfo.distance = distance;
 			return true;
 		}
 	}
@@ -176,21 +174,16 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { texture = texture };
+			return new Sprite();
 		}
 	}
 
 	public class WWW
 	{
-		public string url { get; }
-
 		public WWW(string url)
 		{
-			this.url = url;
 		}
 
 		// Nothing was downloaded, so the texture keeps what it holds.
@@ -302,7 +295,6 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
 	}
 
 	public static class SceneManager
@@ -320,7 +312,7 @@ namespace UnityEngine.SceneManagement
 
 		public static Scene GetActiveScene()
 		{
-			return new Scene { name = EngineHost.activeScene, buildIndex = EngineHost.BuildIndexOf(EngineHost.activeScene) };
+			return new Scene { name = EngineHost.activeScene };
 		}
 	}
 }
