@@ -522,7 +522,6 @@ public class MainMenu : MonoBehaviour
 		ModeMenuObj.SetActive(false);
 		LevelPageObj.SetActive(true);
 		levelAnim[0].DORestart();
-		HomeMode = MenuMode.LevelSelection;
 		SoundController.Static.PlayButtonClickSound();
 	}
 

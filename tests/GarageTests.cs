@@ -147,16 +147,18 @@ public class GarageTests : GameTest
 	}
 
 	[Fact]
-	public void L2_OnlyAnUnlockedLevelIsChosenAndGoLoadsIt()
+	public void L2_AnUnlockedLevelChosenOnThePageFromTheModeMenuIsPlayed()
 	{
 		Player.Launch(null);
-		Do("LevelSelect.LoadLevel 1");
+		string[] toLevelPage = { "MainMenu.HometoSelMenu", "CarSelect.SelectCar", "CarSelect.ModeSelection Arrival" };
+		Do(toLevelPage);
+		Do("LevelSelect.LoadLevelGO", "wait 6", "enter Finish", "wait 3", "LevelManager.BacktoHome");
+		Assert.Equal(2, Prefs("ArrivalLevelNum"));
+		Do(toLevelPage);
+		Do("LevelSelect.LoadLevel 2");
 		Assert.Equal(0, Prefs("ArrivalLevelID"));
-		PlayerPrefs.SetInt("ArrivalLevelNum", 3);
-		Player.Launch(null, keepPrefs: true);
-		Do("LevelSelect.LoadLevel 2", "LevelSelect.LoadLevelGO");
-		Assert.Equal(2, Prefs("ArrivalLevelID"));
-		Assert.True(Find<LevelManager>().ArrivalLevels[2].activeSelf);
+		Do("LevelSelect.LoadLevel 1", "LevelSelect.LoadLevelGO");
+		Assert.Equal("Level:1", Find<LevelManager>().levenotxt.text);
 
 		Player.Launch(null, keepPrefs: true);
 		Do("LevelSelect.ContinueMenu");
