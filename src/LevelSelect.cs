@@ -37,8 +37,8 @@ public class LevelSelect : MonoBehaviour {
 
 		// Levels below ArrivalLevelNum are treated as unlocked; the loop runs one past them, but
 		// the body acts only when i < temp1, so the last pass does nothing. With a value of 3,
-		// entries 0 to 2 are updated, and ArrivalLevels must hold at least that many entries.
-		for (int i = 0; i <= temp1; i++)
+		// entries 0 to 2 are updated; the loop stops at the page's last entry.
+		for (int i = 0; i <= temp1 && i < ArrivalLevels.Length; i++)
 		{
 			if (temp1 > i)
 			{

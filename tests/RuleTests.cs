@@ -53,6 +53,20 @@ public class RuleTests : GameTest
 		Assert.Equal(4, Prefs("ArrivalLevelNum"));
 	}
 
+	[Fact]
+	public void BeatingTheLastLevelKeepsAllTwentyOnTheLevelPage()
+	{
+		Player.Launch(null);
+		PlayerPrefs.SetInt("ArrivalLevelNum", 20);
+		Play(19);
+		Do("wait 1", "enter Finish", "wait 3", "LevelManager.BacktoHome");
+		Assert.Equal(21, Prefs("ArrivalLevelNum"));
+		LevelSelect levels = Find<LevelSelect>();
+		Assert.All(levels.ArrivalLevels, entry => Assert.True(entry.transform.GetChild(1).gameObject.activeSelf));
+		Assert.True(levels.ArrivalLevels[19].transform.GetChild(8).gameObject.activeSelf);
+		Assert.Equal("00:58", levels.ArrivalbestTime[19].text);
+	}
+
 	[Theory]
 	[InlineData(0.76f, 9, "$500", "$ 200")]
 	[InlineData(0.75f, 10, "$400", "$400")]
