@@ -219,8 +219,8 @@ public class HomeTests : GameTest
 		Assert.Equal(new[] { "video" }, Advertisement.shown);
 		Do("MainMenu.cancelMenu", "MainMenu.HometoSelMenu");
 		Assert.Contains("show play-interstitial", InterstitialAd.log);
-		Do("CarSelect.SelectCar", "CarSelect.ModeSelection Arrival", "key Escape");
-		Assert.Single(Chartboost.shown);
+		Do("CarSelect.SelectCar", "CarSelect.ModeSelection Arrival", "key Escape", "CarSelect.ModeSelection Arrival", "key Escape");
+		Assert.Equal(2, Chartboost.shown.Count);
 
 		Player.Launch(null);
 		PlayerPrefs.SetInt("RemoveAds", 1);
