@@ -42,10 +42,10 @@ public static class Player
 				EngineHost.ReleaseKey(Enum.Parse<KeyCode>(arg));
 				break;
 			case "enter":
-				EngineHost.Find(arg).SendMessage("OnTriggerEnter", car.GetComponent<Collider>());
+				There(arg).SendMessage("OnTriggerEnter", car.GetComponent<Collider>());
 				break;
 			case "hit":
-				EngineHost.Find(arg).SendMessage("OnCollisionEnter", new Collision(car.transform));
+				There(arg).SendMessage("OnCollisionEnter", new Collision(car.transform));
 				break;
 			case "drive":
 				car.GetComponent<Rigidbody>().velocity = car.transform.forward * float.Parse(arg, CultureInfo.InvariantCulture);
@@ -81,6 +81,12 @@ public static class Player
 		}
 	}
 
+	// The car can only run into what is there: an active object.
+	static GameObject There(string name)
+	{
+		return GameObject.Find(name) ?? throw new ArgumentException("No active object " + name);
+	}
+
 	static object Value(string arg, Type type)
 	{
 		if (type == typeof(int))
@@ -99,7 +105,7 @@ public static class Player
 		EngineHost.Frame();
 	}
 
-	/// <summary>What the player sees: the scene, the coins, the open panels, the texts and, at Home, the level page.</summary>
+	/// <summary>What the player sees: the scene, the coins, the open panels, the texts, the minimap's markers in play and, at Home, the level page.</summary>
 	public static string Screen()
 	{
 		StringBuilder screen = new StringBuilder();
@@ -109,6 +115,9 @@ public static class Player
 		// The level page's own texts are summed up on its line.
 		var texts = Object.FindObjectsOfType<Text>().Where(t => t.text != "" && (levels == null || !levels.ArrivalLevels.Contains(t.transform.parent?.gameObject)));
 		screen.Append("\n  texts: ").Append(string.Join(", ", texts.Select(t => t.name + " \"" + t.text + "\"")));
+		// The markers on the minimap, as the player sees them.
+		if (Object.FindObjectOfType<MinimapSR>() != null)
+			screen.Append("\n  minimap: ").Append(string.Join(", ", Object.FindObjectsOfType<bl_MiniMapItem>().Where(m => m.enabled).Select(m => m.name)));
 		if (levels != null)
 		{
 			var open = levels.ArrivalLevels.Select((entry, i) => (entry.transform, i))

@@ -198,15 +198,17 @@ public static class Scenes
 		World("PoliceLight", Vector3.zero).SetActive(false);
 	}
 
-	// A rival car: controller, body, minimap marker, health bar and four wheels that follow
-	// their WheelColliders.
+	// A rival car: controller, body, minimap marker, hit handler with its health bar and four
+	// wheels that follow their WheelColliders.
 	static GameObject Rival(int index)
 	{
 		GameObject car = World("RivalCar" + index, Vector3.zero);
 		car.AddComponent<RCC_AICarController>();
 		car.AddComponent<Rigidbody>();
 		car.AddComponent<bl_MiniMapItem>();
-		Child("HealthBar" + index, car.transform);
+		AIHit hit = car.AddComponent<AIHit>();
+		hit.healthBar = Child("HealthBar" + index, car.transform);
+		hit.value = 4;
 		for (int w = 0; w < 4; w++)
 		{
 			Vector3 at = new Vector3(w % 2 == 0 ? -0.8f : 0.8f, 0.5f, w < 2 ? 1.3f : -1.3f);

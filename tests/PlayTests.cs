@@ -273,28 +273,25 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void P12_WreckingRivalsCountsCrashesAndTheLastCompletesTheLevel()
+	public void P12_RammingRivalsWrecksThemAndTheLastCompletesTheLevel()
 	{
 		Player.Launch(null);
 		PlayerPrefs.SetInt("ArrivalLevelNum", 2);
 		LevelManager level = Play(1);
-		GameObject[] rivals = level.AIChiefCars.Where(car => car.activeSelf).ToArray();
-		GameObject bar = rivals[0].transform.GetChild(0).gameObject;
-		level.AIHealthObj.setHealthBar(2, bar);
-		Assert.Equal(0.5f, bar.transform.localScale.x);
-		level.AIHealthObj.setHealthBar(2, bar);
-		level.AIHealthObj.setHealthBar(2, bar);
+		string[] rivals = Player.Screen().Split("minimap: ")[1].Split(", ");
+		GameObject first = Obj(rivals[0]);
+		Do("hit " + rivals[0]);
+		Assert.Equal(0.75f, first.transform.GetChild(0).localScale.x);
+		Do(Enumerable.Repeat("hit " + rivals[0], 4).ToArray());
 		Assert.Equal(1, AIHealth.totalCrashes);
 		Assert.Equal(0.07f, Time.timeScale);
 		Assert.True(level.AIHealthObj.particleObj.activeSelf);
 		Do("wait 6");
-		Assert.False(rivals[0].activeSelf);
-		Assert.Null(rivals[0].GetComponent<bl_MiniMapItem>());
+		Assert.False(first.activeSelf);
+		Assert.Null(first.GetComponent<bl_MiniMapItem>());
 		Assert.Equal(1, Time.timeScale);
 
-		bar = rivals[1].transform.GetChild(0).gameObject;
-		for (int hit = 0; hit < 3; hit++)
-			level.AIHealthObj.setHealthBar(2, bar);
+		Do(Enumerable.Repeat("hit " + rivals[1], 5).ToArray());
 		Assert.True(level.isLevelComplete);
 		Assert.Equal(3, Prefs("ArrivalLevelNum"));
 		Do("wait 2.1");
