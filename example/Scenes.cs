@@ -43,6 +43,8 @@ public static class Scenes
 		menu.cashStoreAnim = Many<DOTweenAnimation>(1, "cashStoreAnim", menu.transform);
 		menu.settingdAnim = Many<DOTweenAnimation>(2, "settingdAnim", menu.transform);
 		Fill(menu);
+		// The music source plays on awake, as Unity's audio sources do by default.
+		menu.musicSource.Play();
 		Show(menu.MainMenuObj, menu.MusicON, menu.vehicleON, menu.VibrationON, menu.wheelSteerOFF, menu.ArrowSteerON, menu.UnlockAll, menu.spacialofferBtn);
 
 		GameObject showroom = new GameObject("Showroom");
@@ -122,6 +124,7 @@ public static class Scenes
 		level.cameraControllerObj = Add<RCC_CameraOrbit>("RCCCameraOrbit").transform;
 		level.cameraControllerObj.GetComponent<RCC_CameraOrbit>().enabled = false;
 		level.playerHealth = Add<Image>("playerHealth", Panel("HealthBar", canvas).transform);
+		Show(level.playerHealth.transform.parent.gameObject);
 		level.countdown = Enumerable.Range(0, 10).Select(i => Blank("Countdown" + i)).ToArray();
 		level.pauseAnim = Many<DOTweenAnimation>(2, "pauseAnim", level.transform);
 		level.Controller = Many<GameObject>(2, "Controller", canvas);
@@ -188,10 +191,14 @@ public static class Scenes
 		}
 
 		World("Barrel", new Vector3(3, 0, 30)).AddComponent<BrakableItems>().gameObject.AddComponent<Rigidbody>();
-		MinimapSR minimap = Add<MinimapSR>("MinimapCamera");
-		minimap.transform.position = new Vector3(50, 100, 50);
-		minimap.playerCar = cars[0].transform;
-		Fill(minimap);
+		// Each player car carries its own minimap camera, so the chosen car's is the active one.
+		foreach (GameObject car in cars)
+		{
+			MinimapSR minimap = Add<MinimapSR>("MinimapCamera", car.transform);
+			minimap.transform.position = new Vector3(50, 100, 50);
+			minimap.playerCar = car.transform;
+			Fill(minimap);
+		}
 		PathScripts paths = Add<PathScripts>("Paths");
 		for (int i = 0; i < 4; i++)
 			World("PathPoint" + i, new Vector3(0, 0, i * 50)).transform.parent = paths.transform;

@@ -72,7 +72,6 @@ public class HomeTests : GameTest
 	{
 		Player.Launch(null);
 		MainMenu menu = Find<MainMenu>();
-		Do("MainMenu.gameSoundToON");
 		Assert.True(menu.musicSource.isPlaying);
 		Do("MainMenu.gameSoundToOFF", "MainMenu.vehicleSoundToOFF", "MainMenu.VibrationToOFF");
 		Assert.False(menu.musicSource.isPlaying);
@@ -88,7 +87,9 @@ public class HomeTests : GameTest
 		Assert.False(menu.MusicON.activeSelf);
 		Assert.True(menu.vehicleOFF.activeSelf);
 		Assert.Equal(0, AudioListener.volume);
+		Assert.False(menu.musicSource.isPlaying);
 		Do("MainMenu.gameSoundToON", "MainMenu.vehicleSoundToON");
+		Assert.True(menu.musicSource.isPlaying);
 		Assert.Equal(1, AudioListener.volume);
 		Assert.Equal(0, Prefs("VSound"));
 	}

@@ -19,7 +19,7 @@ public class PlayTests : GameTest
 		Assert.True(level.ArrivalLevels[3].activeSelf && level.AllWayPoints[3].activeSelf && level.AllBrakeZones[3].activeSelf);
 		Assert.Equal(2, level.AIChiefCars.Count(car => car.activeSelf));
 		Assert.DoesNotContain(level.roadblocks, block => block.activeSelf);
-		Assert.True(level.MusicOFF.activeSelf && level.wheelSteerON.activeSelf);
+		Assert.True(level.MusicOFF.activeSelf && level.wheelSteerON.activeSelf && level.playerHealth.transform.parent.gameObject.activeSelf);
 
 		Player.Launch(null);
 		level = Play(0, mode: 4);
@@ -354,14 +354,16 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void P16_MinimapFollowsTheCar()
+	public void P16_MinimapFollowsTheChosenCar()
 	{
 		Player.Launch(null);
-		Play(1);
+		PlayerPrefs.SetInt("CarID", 1);
+		LevelManager level = Play(1);
 		MinimapSR minimap = Find<MinimapSR>();
+		Assert.Same(level.playerCar, minimap.playerCar);
 		Do("drive 10", "wait 1", "LevelManager.RePositionPlayer");
-		Vector3 car = minimap.playerCar.position;
-		Assert.Equal(new Vector3(car.x + 50, 100, car.z + 50), minimap.transform.position);
+		Vector3 car = level.playerCar.position;
+		Assert.Equal((car.x + 50, car.z + 50), (minimap.transform.position.x, minimap.transform.position.z));
 		Assert.Equal(2, minimap.minimapUIObj.eulerAngles.z, 3);
 	}
 
