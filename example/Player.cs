@@ -1,5 +1,6 @@
-// The player's side of the example: a launch, one action a line (a button, a key, frames, the
-// car entering a trigger, running into something or driving) and what the player then sees.
+// The player's side of the example: a launch, one action a line (a button, a key, a mouse drag,
+// frames, the car entering a trigger, running into something or driving) and what the player
+// then sees.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -26,7 +27,7 @@ public static class Player
 	/// <summary>
 	/// One action: "Component.Method [arg]" clicks that handler on the scene's active component of
 	/// that type (a name as the argument of a handler without one picks the object holding it),
-	/// "key Escape", "wait S", "enter NAME", "hit NAME" or "drive V".
+	/// "key Escape", "drag X Y", "wait S", "enter NAME", "hit NAME" or "drive V".
 	/// </summary>
 	public static void Do(string line)
 	{
@@ -40,6 +41,10 @@ public static class Player
 				return;
 			case "key":
 				EngineHost.ReleaseKey(Enum.Parse<KeyCode>(arg));
+				break;
+			case "drag":
+				string[] by = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				EngineHost.Drag(float.Parse(by[0], CultureInfo.InvariantCulture), float.Parse(by[1], CultureInfo.InvariantCulture));
 				break;
 			case "enter":
 				There(arg).SendMessage("OnTriggerEnter", car.GetComponent<Collider>());

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's services that the game's scripts call: Time, PlayerPrefs
-// (kept in memory), Input, Debug, Application, Gizmos, audio, physics without a physics engine
+// (kept in memory; the host may keep them in a file), Input, Debug, Application, Gizmos, audio, physics without a physics engine
 // (Raycast sees only the ground plane y = 0), UI, scene management, the sign-in of Social and
 // WWW (no network here: a request ends at once with nothing loaded).
 using System;
@@ -17,7 +17,7 @@ namespace UnityEngine
 
 	public static class PlayerPrefs
 	{
-		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+		internal static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
 		public static int GetInt(string key) { return values.TryGetValue(key, out object v) && v is int i ? i : 0; }
 		public static float GetFloat(string key) { return values.TryGetValue(key, out object v) && v is float f ? f : 0; }

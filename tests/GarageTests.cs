@@ -115,8 +115,7 @@ public class GarageTests : GameTest
 		Transform rig = Find<CameraController>().transform;
 		Transform camera = Obj("GarageCamera").transform;
 		Vector3 before = camera.position;
-		EngineHost.Drag(10, 0);
-		Do("wait 2");
+		Do("drag 10 0", "wait 2");
 		float turned = rig.eulerAngles.y;
 		Assert.InRange(turned, 85, 91);
 		Assert.NotEqual(before, camera.position);
