@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's services that the game's scripts call: Time, PlayerPrefs
-// (kept in memory; the host may keep them in a file), Input, Debug, Application, Gizmos, audio, physics without a physics engine
-// (Raycast sees only the ground plane y = 0), UI, scene management, the sign-in of Social and
-// WWW (no network here: a request ends at once with nothing loaded).
+// (kept in memory; the host may keep them in a file), Input, Debug, Application, Gizmos, audio,
+// physics without a physics engine (Raycast sees only the ground plane y = 0), UI, scene
+// management, the sign-in of Social and WWW (no network here: a request ends at once with
+// nothing loaded).
 using System;
 using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
