@@ -35,7 +35,9 @@ public class AIHealth : MonoBehaviour {
                 if (!float.IsInfinity(localScale))
                     healthObj.transform.localScale -= new Vector3(localScale, 0f, 0f);
             }
-            else
+            // A wrecked car carries the particle until it is hidden, so hits on it during the
+            // slow-motion delay do not wreck it again.
+            else if (particleObj.transform.parent != healthObj.transform.root)
             {
                 healthObj.transform.localScale = new Vector3(0f, healthObj.transform.localScale.y, healthObj.transform.localScale.z);
                 particleObj.transform.position = healthObj.transform.root.position;

@@ -282,7 +282,8 @@ public class PlayTests : GameTest
 		GameObject first = Obj(rivals[0]);
 		Do("hit " + rivals[0]);
 		Assert.Equal(0.75f, first.transform.GetChild(0).localScale.x);
-		Do(Enumerable.Repeat("hit " + rivals[0], 4).ToArray());
+		// The last hit lands on the wreck during the slow motion.
+		Do(Enumerable.Repeat("hit " + rivals[0], 5).ToArray());
 		Assert.Equal(1, AIHealth.totalCrashes);
 		Assert.Equal(0.07f, Time.timeScale);
 		Assert.True(level.AIHealthObj.particleObj.activeSelf);
@@ -291,7 +292,7 @@ public class PlayTests : GameTest
 		Assert.Null(first.GetComponent<bl_MiniMapItem>());
 		Assert.Equal(1, Time.timeScale);
 
-		Do(Enumerable.Repeat("hit " + rivals[1], 5).ToArray());
+		Do(Enumerable.Repeat("hit " + rivals[1], 6).ToArray());
 		Assert.True(level.isLevelComplete);
 		Assert.Equal(3, Prefs("ArrivalLevelNum"));
 		Do("wait 2.1");
