@@ -30,8 +30,8 @@ public class FinishLine : MonoBehaviour
     float endTime;
 
     /// <summary>
-    /// Seconds the continue prompt stays open. It is not reset on resume, so a later prompt counts
-    /// down from whatever is left.
+    /// Seconds the continue prompt stays open. A resume sets it back to endTime, so each prompt
+    /// counts down from 9.
     /// </summary>
     float timeLeft = 9;
     // Use this for initialization
@@ -168,9 +168,11 @@ public class FinishLine : MonoBehaviour
 
     public void ResumeMenu()
     {
-        // Continuing adds 15 seconds to the countdown and undoes the freeze and mute set by the
-        // prompt and failed menu.
+        // Continuing adds 15 seconds to the countdown, gives the next prompt its full time, and
+        // undoes the freeze and mute set by the prompt and failed menu and a cancel of the prompt.
         seconds = 15f;
+        timeLeft = endTime;
+        LevelManager.StaticInstance.iscontinuethemenu = false;
         playerRigid.isKinematic = false;
         LevelManager.StaticInstance.MinimapObj.SetActive(true);
         LevelManager.StaticInstance.toShowHideenControllMenu();

@@ -140,6 +140,11 @@ public class PlayTests : GameTest
 		Assert.True(level.levFailedObj.activeSelf);
 		Assert.True(level.playerCar.GetComponent<Rigidbody>().isKinematic);
 		Assert.Equal(0, AudioListener.volume);
+		// A continue from the failed menu gives 15 s and a new prompt of 9 s.
+		Do("LevelManager.ResumeCrashedMenu", "wait 16");
+		Assert.True(level.continueMenuObj.activeSelf);
+		Do("wait 9");
+		Assert.True(level.levFailedObj.activeSelf);
 
 		Player.Launch(null);
 		level = Play(1);
@@ -155,6 +160,8 @@ public class PlayTests : GameTest
 		Do("wait 2", "LevelManager.CancelContinueMenu", "wait 1");
 		Assert.True(level.levFailedObj.activeSelf);
 		Assert.False(level.continueMenuObj.activeSelf);
+		Do("LevelManager.ResumeCrashedMenu", "wait 16");
+		Assert.True(level.continueMenuObj.activeSelf);
 	}
 
 	[Fact]
