@@ -232,21 +232,21 @@ public class FinishLine : MonoBehaviour
     public void ArrivalFinished()
     {
         // With no key, this is the first record for the level and both values are stored.
-        // Otherwise the smaller minutes:seconds pair is kept. Stored 2:30 with a new 2:10 updates
-        // only the seconds. A new 1:50 replaces both.
+        // Otherwise the larger minutes:seconds pair, the most time left, is kept. Stored 2:10 with
+        // a new 2:30 updates only the seconds. A new 3:00 replaces both.
         if (PlayerPrefs.HasKey("ArrivalMinutes" + PlayerPrefs.GetInt("ArrivalLevelID")))
         {
             if (PlayerPrefs.GetFloat("ArrivalMinutes" + PlayerPrefs.GetInt("ArrivalLevelID")) == minutes)
             {
                 if (PlayerPrefs.GetFloat("ArrivalSeconds" + PlayerPrefs.GetInt("ArrivalLevelID")) != seconds)
                 {
-                    if (PlayerPrefs.GetFloat("ArrivalSeconds" + PlayerPrefs.GetInt("ArrivalLevelID")) > seconds)
+                    if (PlayerPrefs.GetFloat("ArrivalSeconds" + PlayerPrefs.GetInt("ArrivalLevelID")) < seconds)
                     {
                         PlayerPrefs.SetFloat("ArrivalSeconds" + PlayerPrefs.GetInt("ArrivalLevelID"), seconds);
                     }
                 }
             }
-            if (PlayerPrefs.GetFloat("ArrivalMinutes" + PlayerPrefs.GetInt("ArrivalLevelID")) > minutes)
+            if (PlayerPrefs.GetFloat("ArrivalMinutes" + PlayerPrefs.GetInt("ArrivalLevelID")) < minutes)
             {
                 PlayerPrefs.SetFloat("ArrivalMinutes" + PlayerPrefs.GetInt("ArrivalLevelID"), minutes);
                 PlayerPrefs.SetFloat("ArrivalSeconds" + PlayerPrefs.GetInt("ArrivalLevelID"), seconds);
@@ -268,13 +268,13 @@ public class FinishLine : MonoBehaviour
             {
                 if (PlayerPrefs.GetFloat("CkPointSeconds" + PlayerPrefs.GetInt("CkPointLevelID")) != seconds)
                 {
-                    if (PlayerPrefs.GetFloat("CkPointSeconds" + PlayerPrefs.GetInt("CkPointLevelID")) > seconds)
+                    if (PlayerPrefs.GetFloat("CkPointSeconds" + PlayerPrefs.GetInt("CkPointLevelID")) < seconds)
                     {
                         PlayerPrefs.SetFloat("CkPointSeconds" + PlayerPrefs.GetInt("CkPointLevelID"), seconds);
                     }
                 }
             }
-            if (PlayerPrefs.GetFloat("CkPointMinutes" + PlayerPrefs.GetInt("CkPointLevelID")) > minutes)
+            if (PlayerPrefs.GetFloat("CkPointMinutes" + PlayerPrefs.GetInt("CkPointLevelID")) < minutes)
             {
                 PlayerPrefs.SetFloat("CkPointMinutes" + PlayerPrefs.GetInt("CkPointLevelID"), minutes);
                 PlayerPrefs.SetFloat("CkPointSeconds" + PlayerPrefs.GetInt("CkPointLevelID"), seconds);
@@ -296,13 +296,13 @@ public class FinishLine : MonoBehaviour
             {
                 if (PlayerPrefs.GetFloat("ParkingSeconds" + PlayerPrefs.GetInt("ParkingLevelID")) != seconds)
                 {
-                    if (PlayerPrefs.GetFloat("ParkingSeconds" + PlayerPrefs.GetInt("ParkingLevelID")) > seconds)
+                    if (PlayerPrefs.GetFloat("ParkingSeconds" + PlayerPrefs.GetInt("ParkingLevelID")) < seconds)
                     {
                         PlayerPrefs.SetFloat("ParkingSeconds" + PlayerPrefs.GetInt("ParkingLevelID"), seconds);
                     }
                 }
             }
-            if (PlayerPrefs.GetFloat("ParkingMinutes" + PlayerPrefs.GetInt("ParkingLevelID")) > minutes)
+            if (PlayerPrefs.GetFloat("ParkingMinutes" + PlayerPrefs.GetInt("ParkingLevelID")) < minutes)
             {
                 PlayerPrefs.SetFloat("ParkingMinutes" + PlayerPrefs.GetInt("ParkingLevelID"), minutes);
                 PlayerPrefs.SetFloat("ParkingSeconds" + PlayerPrefs.GetInt("ParkingLevelID"), seconds);

@@ -24,12 +24,12 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
-	public void BestTimeKeepsTheSmallerMinutesAndSeconds()
+	public void BestTimeKeepsTheMostTimeLeft()
 	{
 		Player.Launch(null);
 		Play(1);
 		FinishLine finish = Find<FinishLine>();
-		foreach (var (minutes, seconds, keptMinutes, keptSeconds) in new[] { (2f, 30f, 2f, 30f), (2f, 10f, 2f, 10f), (3f, 0f, 2f, 10f), (2f, 40f, 2f, 10f), (1f, 50f, 1f, 50f) })
+		foreach (var (minutes, seconds, keptMinutes, keptSeconds) in new[] { (2f, 10f, 2f, 10f), (2f, 30f, 2f, 30f), (1f, 50f, 2f, 30f), (2f, 20f, 2f, 30f), (3f, 0f, 3f, 0f) })
 		{
 			finish.minutes = minutes;
 			finish.seconds = seconds;
