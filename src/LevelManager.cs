@@ -333,7 +333,7 @@ public class LevelManager : MonoBehaviour {
 		}
 		// Looks for three consecutive 3-star Parking levels, j, j+1 and j+2. It stops at the first
 		// run found so the achievement is reported only once per start.
-		for (int j = 0; j < (totalPkLevels - 3); j++) {
+		for (int j = 0; j <= (totalPkLevels - 3); j++) {
 			if (PlayerPrefs.GetInt ("LevelStarPK" + j.ToString()) == 3) {
 				if (PlayerPrefs.GetInt ("LevelStarPK" + (j + 1).ToString()) == 3) {
 					if (PlayerPrefs.GetInt ("LevelStarPK" + (j + 2).ToString()) == 3) {
