@@ -117,12 +117,13 @@ public class adMobManager : MonoBehaviour {
             if(adsAllowed) {
                 Debug.Log("Showed adMob interstitial play");
 
-                // If this ad has not finished loading, nothing is shown on this call; a new
-                // request is started so that a later call may find one ready.
+                // If this ad has not finished loading, nothing is shown on this call; it is
+                // released and a new request is started so that a later call may find one ready.
                 if(interstitialPlay.IsLoaded()) {
                     interstitialPlay.Show();
                 }
                 else {
+                    interstitialPlay.Destroy();
                     RequestPlayInterStital();
 
                 }
@@ -142,6 +143,7 @@ public class adMobManager : MonoBehaviour {
                     interstitialExit.Show();
                 }
                 else {
+                    interstitialExit.Destroy();
                     RequestExitInterStital();
 
                 }
@@ -164,6 +166,7 @@ public class adMobManager : MonoBehaviour {
                     interstitialLevel.Show();
                 }
                 else {
+                    interstitialLevel.Destroy();
                     RequestLevelsInterStital();
                 }
             }
