@@ -156,6 +156,8 @@ public class MainMenu : MonoBehaviour
 
 		if (PlayerPrefs.GetString("name") == string.Empty)
 		{
+			// Stored too, as Update copies the stored name to the labels each frame.
+			PlayerPrefs.SetString("name", "Welcome Guest");
 			HomeusernameTxt.text = "Welcome Guest";
 			GaragusernameTxt.text = "Welcome Guest";
 			UserName = "Welcome Guest";
@@ -203,7 +205,7 @@ public class MainMenu : MonoBehaviour
 			// Activate is called again here only to reach the platform instance for the image URL.
 			WWW www = new WWW(PlayGamesPlatform.Activate().GetUserImageUrl());
 			yield return www;
-			if (www != null && Social.localUser.authenticated)
+			if (string.IsNullOrEmpty(www.error) && Social.localUser.authenticated)
 			{
 				Debug.Log("Downloading12345...");
 				www.LoadImageIntoTexture(texture);
@@ -211,7 +213,9 @@ public class MainMenu : MonoBehaviour
 			else
 			{
 				Debug.Log("Downloading5555555...");
+				texture = null;
 			}
+			www.Dispose();
 
 
 			if (texture != null)
@@ -220,8 +224,8 @@ public class MainMenu : MonoBehaviour
 			}
 
 
-			// When no image was loaded, the texture is still the 1x1 placeholder, so a sprite
-			// always exists. The fallback sprite is then used only if the user signed out.
+			// A failed download leaves no texture, so no new sprite is made and the fallback
+			// sprite shows unless an earlier download's picture is kept.
 			if (image != null && Social.localUser.authenticated)
 			{
 				profileIMG.sprite = image;
@@ -281,8 +285,8 @@ public class MainMenu : MonoBehaviour
 			profileIMG.sprite = profileSP;
 			profileIMG2.sprite = profileSP;
 		}
-		// These run every frame, so the stored name always overwrites the labels, including the
-		// guest text set in Start.
+		// These run every frame, so the stored name, the guest text from Start until sign-in
+		// ends, always overwrites the labels.
 		HomeusernameTxt.text = PlayerPrefs.GetString("name");
 		GaragusernameTxt.text = PlayerPrefs.GetString("name");
 
@@ -705,15 +709,17 @@ public class MainMenu : MonoBehaviour
 		}
 		else
 		{
-			// The callback ignores success, so a failed sign-in still stores whatever userName
-			// returns.
+			// A failed sign-in changes nothing, so the guest text stored at Start stays.
 			Social.localUser.Authenticate((bool success) =>
 			{
-				HomeusernameTxt.text = Social.localUser.userName;
-				GaragusernameTxt.text = Social.localUser.userName;
-				PlayerPrefs.SetString("name", Social.localUser.userName);
-				UserName = PlayerPrefs.GetString("name");
-				StartCoroutine(downloadImg());
+				if (success)
+				{
+					HomeusernameTxt.text = Social.localUser.userName;
+					GaragusernameTxt.text = Social.localUser.userName;
+					PlayerPrefs.SetString("name", Social.localUser.userName);
+					UserName = PlayerPrefs.GetString("name");
+					StartCoroutine(downloadImg());
+				}
 			});
 		}
 	}

@@ -187,8 +187,18 @@ namespace UnityEngine
 		{
 		}
 
+		// There is no network: a request ends at once, with no error and nothing downloaded.
+		public string error
+		{
+			get { return null; }
+		}
+
 		// Nothing was downloaded, so the texture keeps what it holds.
 		public void LoadImageIntoTexture(Texture2D texture)
+		{
+		}
+
+		public void Dispose()
 		{
 		}
 	}
