@@ -390,8 +390,8 @@ public class FinishLine : MonoBehaviour
         // The timer runs only after the start signal, before the finish, and while no ad is open.
         if (LevelManager.StaticInstance.isReadytoGo && !finishtext.activeSelf && !levelcomptobj.activeSelf && !LevelManager.StaticInstance.isAdsOpened)
         {
-            // The seconds value rolls into the next minute once it reaches 59.
-            if (seconds >= 59)
+            // The seconds value rolls into the next minute once it reaches 60.
+            if (seconds >= 60)
             {
                 seconds = 0;
                 minutes++;
@@ -452,13 +452,13 @@ public class FinishLine : MonoBehaviour
 
         if (LevelManager.StaticInstance.isReadytoGo && !finishtext.activeSelf && !levelcomptobj.activeSelf && !LevelManager.StaticInstance.isAdsOpened)
         {
-            // At zero seconds a minute is borrowed (1:00 becomes 0:59). At 0:00 the timer clamps,
+            // At zero seconds a minute is borrowed (1:00 becomes 0:60). At 0:00 the timer clamps,
             // and Update then sees the time as expired.
             if (seconds <= 0)
             {
                 if (minutes > 0)
                 {
-                    seconds = 59;
+                    seconds += 60;
                     minutes--;
                 }
                 else

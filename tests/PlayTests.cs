@@ -118,7 +118,7 @@ public class PlayTests : GameTest
 		Player.Launch(null);
 		Play(1);
 		Do("wait 1");
-		Assert.Equal("00:58", Find<FinishLine>()._text.text);
+		Assert.Equal("00:59", Find<FinishLine>()._text.text);
 
 		Player.Launch(null);
 		Play(0, mode: 4);
@@ -179,7 +179,7 @@ public class PlayTests : GameTest
 		Assert.Equal(3, Prefs("LevelStarAR1"));
 		Assert.Equal(3, Prefs("ArrivalLevelNum"));
 		Assert.Equal(0, PlayerPrefs.GetFloat("ArrivalMinutes1"));
-		Assert.InRange(PlayerPrefs.GetFloat("ArrivalSeconds1"), 57.9, 58.1);
+		Assert.InRange(PlayerPrefs.GetFloat("ArrivalSeconds1"), 58.9, 59.1);
 		Assert.True(PlayerPrefs.HasKey("TDistance"));
 		Do("wait 2.1");
 		Assert.Equal(0, Time.timeScale);

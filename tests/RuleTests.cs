@@ -64,7 +64,7 @@ public class RuleTests : GameTest
 		LevelSelect levels = Find<LevelSelect>();
 		Assert.All(levels.ArrivalLevels, entry => Assert.True(entry.transform.GetChild(1).gameObject.activeSelf));
 		Assert.True(levels.ArrivalLevels[19].transform.GetChild(8).gameObject.activeSelf);
-		Assert.Equal("00:58", levels.ArrivalbestTime[19].text);
+		Assert.Equal("00:59", levels.ArrivalbestTime[19].text);
 	}
 
 	[Theory]
@@ -134,7 +134,7 @@ public class RuleTests : GameTest
 		finish.minutes = 1;
 		finish.seconds = 0;
 		EngineHost.Frame();
-		Assert.Equal((0f, 59f), (finish.minutes, finish.seconds));
+		Assert.Equal((0f, 60f), (finish.minutes, finish.seconds));
 		finish.seconds = 0.01f;
 		Do("wait 0.1");
 		Assert.Equal((0f, 0f), (finish.minutes, finish.seconds));
