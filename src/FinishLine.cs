@@ -21,7 +21,7 @@ public class FinishLine : MonoBehaviour
     public Text _text, _text2;
     public float seconds;
     public float minutes;
-    float miliseconds;
+    float milliseconds;
     public float bestMin;
     public float bestSec;
     public int StarCounter;
@@ -118,7 +118,7 @@ public class FinishLine : MonoBehaviour
     {
         if (!LevelManager.StaticInstance.iscontinuethemenu)
         {
-            CheckTimeToFinisheD();
+            CheckTimeToFinish();
             // Time ran out: the failed menu replaces the continue prompt.
             if (timeLeft <= 0)
             {
@@ -145,7 +145,7 @@ public class FinishLine : MonoBehaviour
     {
         finishtext.SetActive(true);
         // A factor of 0.82 keeps 18% of the AI car's speed. For example, 20 m/s becomes 3.6 m/s.
-        AIObj.GetComponent<Rigidbody>().velocity = Vector3.Lerp(AIObj.GetComponent<Rigidbody>().velocity, new Vector3(0, 0, 0), 0.82f);
+        AIObj.GetComponent<Rigidbody>().velocity = Vector3.Lerp(AIObj.GetComponent<Rigidbody>().velocity, Vector3.zero, 0.82f);
         OnFinsh(particleObj);
     }
 
@@ -180,7 +180,7 @@ public class FinishLine : MonoBehaviour
         continueMenuObj.SetActive(false);
         LevelManager.StaticInstance.resumercounter += 1;
         AudioListener.volume = 1;
-        // CheckTimeToFinisheD may have set timeScale to 0.
+        // CheckTimeToFinish may have set timeScale to 0.
         Time.timeScale = 1;
     }
 
@@ -318,11 +318,9 @@ public class FinishLine : MonoBehaviour
 
     string ReadBestTime()
     {
-        float mins = 0;
-        float secs = 0;
         // Missing keys read as 0, so an unplayed level shows 00:00.
-        mins = PlayerPrefs.GetFloat("ArrivalMinutes" + PlayerPrefs.GetInt("ArrivalLevelID"));
-        secs = PlayerPrefs.GetFloat("ArrivalSeconds" + PlayerPrefs.GetInt("ArrivalLevelID"));
+        float mins = PlayerPrefs.GetFloat("ArrivalMinutes" + PlayerPrefs.GetInt("ArrivalLevelID"));
+        float secs = PlayerPrefs.GetFloat("ArrivalSeconds" + PlayerPrefs.GetInt("ArrivalLevelID"));
         string str1 = mins.ToString();
         string str2 = Mathf.Floor(secs).ToString();
         // Values under 10 get a leading zero, so 5 minutes 7.8 seconds shows as 05:07.
@@ -334,12 +332,11 @@ public class FinishLine : MonoBehaviour
         {
             str2 = "0" + Mathf.Floor(secs).ToString();
         }
-        string data = "Best Time       : " + str1 + ":" + str2;
-        return data;
+        return "Best Time       : " + str1 + ":" + str2;
     }
 
 
-    string ReadCurrentTIme()
+    string ReadCurrentTime()
     {
         string str1;
         string str2;
@@ -360,13 +357,12 @@ public class FinishLine : MonoBehaviour
         {
             str2 = Mathf.FloorToInt(seconds).ToString();
         }
-        string data = "CurrentTime : " + str1 + ":" + str2;
-        return data;
+        return "CurrentTime : " + str1 + ":" + str2;
     }
 
 
 
-    void CheckTimeToFinisheD()
+    void CheckTimeToFinish()
     {
         // This is called once per frame while the prompt is open. Once timeScale is 0, deltaTime
         // is 0, so timeLeft stays at 0.
@@ -396,52 +392,24 @@ public class FinishLine : MonoBehaviour
                 seconds = 0;
                 minutes++;
                 _text.text = string.Format("{0:00}:{1:00}", minutes, seconds);
-                _text2.text = string.Format(":{0:00}", Mathf.Abs(miliseconds));
+                _text2.text = string.Format(":{0:00}", Mathf.Abs(milliseconds));
 
             }
             else
             {
 
                 seconds += Time.deltaTime;
-                string str1;
-                string str2;
-                string str3;
-
-                if (minutes < 10)
-                {
-                    str1 = "0" + minutes.ToString();
-                }
-                else
-                {
-                    str1 = minutes.ToString();
-                }
-                if (seconds < 10)
-                {
-                    str2 = "0" + Mathf.FloorToInt(seconds).ToString();
-                }
-                else
-                {
-                    str2 = Mathf.FloorToInt(seconds).ToString();
-                }
-                if (miliseconds < 10)
-                {
-                    str3 = "0" + Mathf.FloorToInt(miliseconds).ToString();
-                }
-                else
-                {
-                    str3 = Mathf.FloorToInt(miliseconds).ToString();
-                }
                 _text.text = string.Format("{0:00}:{1:00}", minutes, seconds);
-                _text2.text = string.Format(":{0:00}", Mathf.Abs(miliseconds));
+                _text2.text = string.Format(":{0:00}", Mathf.Abs(milliseconds));
             }
-            // miliseconds is display only. It falls from 60 at 500 per second, so it wraps every
+            // milliseconds is display only. It falls from 60 at 500 per second, so it wraps every
             // 0.12 s. Abs hides the small negative value it can reach before the next reset.
-            if (miliseconds <= 0)
+            if (milliseconds <= 0)
             {
-                miliseconds = 60;
+                milliseconds = 60;
             }
-            miliseconds -= Time.deltaTime * 500;
-            _text2.text = string.Format(":{0:00}", Mathf.Abs(miliseconds));
+            milliseconds -= Time.deltaTime * 500;
+            _text2.text = string.Format(":{0:00}", Mathf.Abs(milliseconds));
         }
 
     }
@@ -467,53 +435,25 @@ public class FinishLine : MonoBehaviour
                     minutes = 0;
                 }
                 _text.text = string.Format("{0:00}:{1:00}", minutes, seconds);
-                _text2.text = string.Format(":{0:00}", Mathf.Abs(miliseconds));
+                _text2.text = string.Format(":{0:00}", Mathf.Abs(milliseconds));
 
             }
             else
             {
 
                 seconds -= Time.deltaTime;
-                string str1;
-                string str2;
-                string str3;
-
-                if (minutes < 10)
-                {
-                    str1 = "0" + minutes.ToString();
-                }
-                else
-                {
-                    str1 = minutes.ToString();
-                }
-                if (seconds < 10)
-                {
-                    str2 = "0" + Mathf.FloorToInt(seconds).ToString();
-                }
-                else
-                {
-                    str2 = Mathf.FloorToInt(seconds).ToString();
-                }
-                if (miliseconds < 10)
-                {
-                    str3 = "0" + Mathf.FloorToInt(miliseconds).ToString();
-                }
-                else
-                {
-                    str3 = Mathf.FloorToInt(miliseconds).ToString();
-                }
                 _text.text = string.Format("{0:00}:{1:00}", minutes, seconds);
-                _text2.text = string.Format(":{0:00}", Mathf.Abs(miliseconds));
+                _text2.text = string.Format(":{0:00}", Mathf.Abs(milliseconds));
             }
 
 
 
-            if (miliseconds <= 0)
+            if (milliseconds <= 0)
             {
-                miliseconds = 60;
+                milliseconds = 60;
             }
-            miliseconds -= Time.deltaTime * 500;
-            _text2.text = string.Format(":{0:00}", Mathf.Abs(miliseconds));
+            milliseconds -= Time.deltaTime * 500;
+            _text2.text = string.Format(":{0:00}", Mathf.Abs(milliseconds));
 
         }
 
@@ -544,7 +484,7 @@ public class FinishLine : MonoBehaviour
 
         if (LevelManager.StaticInstance.playmode == LevelManager.PlayMode.Arrivial)
         {
-            PlayerPrefs.SetInt("LevelStarAR" + PlayerPrefs.GetInt(("ArrivalLevelID")), StarCounter);
+            PlayerPrefs.SetInt("LevelStarAR" + PlayerPrefs.GetInt("ArrivalLevelID"), StarCounter);
             // The next level unlocks only when this is the highest unlocked level. Replaying an
             // earlier level leaves the count unchanged.
             if (PlayerPrefs.GetInt("ArrivalLevelID") + 1 == PlayerPrefs.GetInt("ArrivalLevelNum"))
@@ -554,7 +494,7 @@ public class FinishLine : MonoBehaviour
         }
         else if (LevelManager.StaticInstance.playmode == LevelManager.PlayMode.Checkpoint)
         {
-            PlayerPrefs.SetInt("LevelStarCK" + PlayerPrefs.GetInt(("CkPointLevelID")), StarCounter);
+            PlayerPrefs.SetInt("LevelStarCK" + PlayerPrefs.GetInt("CkPointLevelID"), StarCounter);
             if (PlayerPrefs.GetInt("CkPointLevelID") + 1 == PlayerPrefs.GetInt("CkPointLevelNum"))
             {
                 PlayerPrefs.SetInt("CkPointLevelNum", PlayerPrefs.GetInt("CkPointLevelNum") + 1);
@@ -562,7 +502,7 @@ public class FinishLine : MonoBehaviour
         }
         else if (LevelManager.StaticInstance.playmode == LevelManager.PlayMode.Parking)
         {
-            PlayerPrefs.SetInt("LevelStarPK" + PlayerPrefs.GetInt(("ParkingLevelID")), StarCounter);
+            PlayerPrefs.SetInt("LevelStarPK" + PlayerPrefs.GetInt("ParkingLevelID"), StarCounter);
             if (PlayerPrefs.GetInt("ParkingLevelID") + 1 == PlayerPrefs.GetInt("ParkingLevelNum"))
             {
                 PlayerPrefs.SetInt("ParkingLevelNum", PlayerPrefs.GetInt("ParkingLevelNum") + 1);
