@@ -57,13 +57,13 @@ public class adMobManager : MonoBehaviour {
         // When ads are removed, no interstitials are created or loaded at all.
         if(adsAllowed) {
             //ad request for play lane
-            RequestPlayInterStital();
+            RequestPlayInterstitial();
 
             //ad request for levels
-            RequestLevelsInterStital();
+            RequestLevelsInterstitial();
 
             //ad request for app exit
-            RequestExitInterStital();
+            RequestExitInterstitial();
 
         }
 
@@ -72,7 +72,7 @@ public class adMobManager : MonoBehaviour {
     /// <summary>
     /// Each call builds a new ad object and subscribes its close handler to that object.
     /// </summary>
-    private void RequestPlayInterStital() {
+    private void RequestPlayInterstitial() {
         interstitialPlay = new InterstitialAd(interAndroidIDPlay);
         // Called when the ad is closed.
         interstitialPlay.OnAdClosed += HandleOnAdClosedPlay;
@@ -83,7 +83,7 @@ public class adMobManager : MonoBehaviour {
         interstitialPlay.LoadAd(request);
     }
 
-    private void RequestExitInterStital() {
+    private void RequestExitInterstitial() {
         interstitialExit = new InterstitialAd(interAndroidIDGameExit);
         // Called when the ad is closed.
         interstitialExit.OnAdClosed += HandleOnAdClosedExit;
@@ -94,7 +94,7 @@ public class adMobManager : MonoBehaviour {
         interstitialExit.LoadAd(request);
     }
 
-    private void RequestLevelsInterStital() {
+    private void RequestLevelsInterstitial() {
 
         //ad for game finish
         interstitialLevel = new InterstitialAd(interAndroidIDGameFinish);
@@ -124,7 +124,7 @@ public class adMobManager : MonoBehaviour {
                 }
                 else {
                     interstitialPlay.Destroy();
-                    RequestPlayInterStital();
+                    RequestPlayInterstitial();
 
                 }
             }
@@ -144,7 +144,7 @@ public class adMobManager : MonoBehaviour {
                 }
                 else {
                     interstitialExit.Destroy();
-                    RequestExitInterStital();
+                    RequestExitInterstitial();
 
                 }
             }
@@ -167,7 +167,7 @@ public class adMobManager : MonoBehaviour {
                 }
                 else {
                     interstitialLevel.Destroy();
-                    RequestLevelsInterStital();
+                    RequestLevelsInterstitial();
                 }
             }
         }
@@ -188,17 +188,17 @@ public class adMobManager : MonoBehaviour {
         // The closed ad is released and replaced at once, so each moment always has one ad
         // preloaded for its next show.
         interstitialPlay.Destroy();
-        RequestPlayInterStital();
+        RequestPlayInterstitial();
     }
 
     public void HandleOnAdClosedLevels(object sender, EventArgs args) {
         interstitialLevel.Destroy();
-        RequestLevelsInterStital();
+        RequestLevelsInterstitial();
     }
 
     public void HandleOnAdClosedExit(object sender, EventArgs args) {
         interstitialExit.Destroy();
-        RequestExitInterStital();
+        RequestExitInterstitial();
     }
 
     public void SetAdsOnOff() {
