@@ -31,9 +31,9 @@ public class AIHealth : MonoBehaviour {
                 // Each call removes 1/value of the bar's x scale, so a value of 4 empties a full
                 // bar (scale 1) in four hits. A value of 0 gives infinity, and that hit is
                 // skipped.
-                float localScale = (1f / value);
-                if (!float.IsInfinity(localScale))
-                    healthObj.transform.localScale -= new Vector3(localScale, 0f, 0f);
+                float scaleStep = 1f / value;
+                if (!float.IsInfinity(scaleStep))
+                    healthObj.transform.localScale -= new Vector3(scaleStep, 0f, 0f);
             }
             // A wrecked car carries the particle until it is hidden, so hits on it during the
             // slow-motion delay do not wreck it again.

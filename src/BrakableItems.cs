@@ -6,15 +6,15 @@ using UnityEngine;
 /// </summary>
 public class BrakableItems : MonoBehaviour
 {
-    private Rigidbody carObj;
-    private bool iscolling = false;
-    Vector3 carPosition;
+    private Rigidbody propRigidbody;
+    private bool isHit = false;
+    Vector3 startPosition;
     // Use this for initialization
     void Start()
     {
-        carObj = GetComponent<Rigidbody>();
+        propRigidbody = GetComponent<Rigidbody>();
         // Only the position is stored, so the prop returns with whatever rotation it had.
-        carPosition = transform.position;
+        startPosition = transform.position;
     }
 
     // Update is called once per frame
@@ -26,12 +26,12 @@ public class BrakableItems : MonoBehaviour
     private void OnCollisionEnter(Collision collision)
     {
         // The flag stops repeated hits from queueing more Invokes before the prop resets.
-        if (!iscolling)
+        if (!isHit)
         {
             if (collision.transform.root.tag == "Player")
             {
                 Invoke("HideObjects1", 5f);
-                iscolling = true;
+                isHit = true;
             }
         }
 
@@ -48,8 +48,8 @@ public class BrakableItems : MonoBehaviour
 
     public void Reposition()
     {
-        transform.position = carPosition;
+        transform.position = startPosition;
         gameObject.SetActive(true);
-        iscolling = false;
+        isHit = false;
     }
 }

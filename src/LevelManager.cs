@@ -433,49 +433,49 @@ public class LevelManager : MonoBehaviour {
     /// </summary>
     public void DoubleRewardShow()
     {
-        float doblerwrd = 0;
+        float doubleReward = 0;
         dbrewardBtn.SetActive(false);
         // Shown as "X 2" with the same formula as LevelCompleteMenu. The credit below adds the
         // base amount once more, so the player ends up with double in total. For example, 45 s
         // gives 450, health 0.8 gives 500 and 3 crashes below ID 10 give 300. That totals 1250,
         // shown as 2500, with 1250 credited here.
         finishTXT[3].text = "$" + (int)((finishlineObj.minutes * 60 + finishlineObj.seconds) * 10) + " X 2";
-        doblerwrd += (finishlineObj.minutes * 60 + finishlineObj.seconds) * 10;
+        doubleReward += (finishlineObj.minutes * 60 + finishlineObj.seconds) * 10;
         // Health of exactly 0 falls through every branch and adds no health bonus.
         if (playerHealth.fillAmount > 0.75f)
         {
             finishTXT[4].text = "$" + 500 + " X 2";
-            doblerwrd += 500;
+            doubleReward += 500;
         }
         else if (playerHealth.fillAmount > 0.5f && playerHealth.fillAmount <= 0.75f)
         {
             finishTXT[4].text = "$" + 400 + " X 2";
-            doblerwrd += 400;
+            doubleReward += 400;
         }
         else if (playerHealth.fillAmount > 0.25f && playerHealth.fillAmount <= 0.5f)
         {
             finishTXT[4].text = "$" + 300 + " X 2";
-            doblerwrd += 300;
+            doubleReward += 300;
         }
         else if (playerHealth.fillAmount > 0 && playerHealth.fillAmount <= 0.25f)
         {
             finishTXT[4].text = "$" + 100 + " X 2";
-            doblerwrd += 100;
+            doubleReward += 100;
 
         }
         // Each crash is worth 100 below Arrival level 10 and 200 from level 10 on.
         if (PlayerPrefs.GetInt("ArrivalLevelID") < 10)
         {
             finishTXT[5].text = "$ " + AIHealth.totalCrashes * 5 * 20 + " X 2";
-            doblerwrd += AIHealth.totalCrashes * 5 * 20;
+            doubleReward += AIHealth.totalCrashes * 5 * 20;
         }
         else if (PlayerPrefs.GetInt("ArrivalLevelID") >= 10)
         {
             finishTXT[5].text = "$" + AIHealth.totalCrashes * 10 * 20 + " X 2";
-            doblerwrd += AIHealth.totalCrashes * 10 * 20;
+            doubleReward += AIHealth.totalCrashes * 10 * 20;
         }
-        finishTXT[6].text = "$" + (int)(doblerwrd * 2);
-        PlayerPrefs.SetInt("Tcoins", (PlayerPrefs.GetInt("Tcoins") + (int)doblerwrd));
+        finishTXT[6].text = "$" + (int)(doubleReward * 2);
+        PlayerPrefs.SetInt("Tcoins", (PlayerPrefs.GetInt("Tcoins") + (int)doubleReward));
     }
     /// <summary>
     /// Cancels the continue menu.
@@ -983,7 +983,7 @@ public class LevelManager : MonoBehaviour {
                 });
             }
         }
-        if (PlayerPrefs.GetInt("ArrivalLevelID") >= 9f)
+        if (PlayerPrefs.GetInt("ArrivalLevelID") >= 9)
         {
 
             if (Social.localUser.authenticated)
@@ -992,7 +992,7 @@ public class LevelManager : MonoBehaviour {
                 });
             }
         }
-        if (PlayerPrefs.GetInt("ArrivalLevelID") >= 11f)
+        if (PlayerPrefs.GetInt("ArrivalLevelID") >= 11)
         {
 
             if (Social.localUser.authenticated)
