@@ -48,7 +48,7 @@ public class CarSelect : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-        gamemanagerObj = FindObjectOfType(typeof(MainMenu)) as MainMenu;
+        gamemanagerObj = FindObjectOfType<MainMenu>();
 
 
         if (PlayerPrefs.GetInt ("FirstRun") != 3)

@@ -25,7 +25,7 @@ public class ChangeMaterials : MonoBehaviour {
 		{				
 			// The button's GameObject name must be a number from 0 to 13. It picks newcolor[i],
 			// which is applied to materials[CarID] whether the car is owned or not.
-			if (gameObject.name == string.Empty + i)
+			if (gameObject.name == i.ToString())
 			{
 				if (PlayerPrefs.GetInt ("Car" + PlayerPrefs.GetInt("CarID").ToString ()) == 3)
 				{
@@ -34,7 +34,7 @@ public class ChangeMaterials : MonoBehaviour {
 				}
 			}
 			
-			if (gameObject.name == string.Empty + i)
+			if (gameObject.name == i.ToString())
 			{
                 materials[PlayerPrefs.GetInt ("CarID")].color = newcolor [i];
             }

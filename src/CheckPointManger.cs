@@ -16,7 +16,7 @@ public class CheckPointManger : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        playrcar = FindObjectOfType(typeof(RCC_CarControllerV3)) as RCC_CarControllerV3;
+        playrcar = FindObjectOfType<RCC_CarControllerV3>();
         if (LevelManager.StaticInstance.playmode == LevelManager.PlayMode.Checkpoint)
         {
             // The saved level ID is used as an index and must be within checkpoints.

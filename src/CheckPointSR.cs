@@ -90,10 +90,7 @@ public class CheckPointSR : MonoBehaviour
                 // two gates.
                 if (!this.ischecked)
                 {
-                    if (!this.ischecked)
-                    {
-                        SoundController.Static.playOnCheckPointSound();
-                    }
+                    SoundController.Static.playOnCheckPointSound();
                     this.ischecked = true;
                     base.transform.GetComponent<MeshRenderer>().enabled = false;
                     base.transform.GetChild(0).GetComponent<MeshRenderer>().enabled = false;

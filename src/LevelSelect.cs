@@ -88,7 +88,7 @@ public class LevelSelect : MonoBehaviour {
 			{
 				SecondsToString = "0" + Mathf.Floor(tempSeconds).ToString();
 			}
-			ArrivalbestTime[a].text = (MinutesToString + ":" + SecondsToString).ToString();
+			ArrivalbestTime[a].text = MinutesToString + ":" + SecondsToString;
 		}
 	}
 

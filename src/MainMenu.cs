@@ -276,10 +276,7 @@ public class MainMenu : MonoBehaviour
 				ExitMenu();
 			}
 		}
-		if (Social.localUser.authenticated)
-		{
-		}
-		else
+		if (!Social.localUser.authenticated)
 		{
 			UserName = "Welcome Guest";
 			profileIMG.sprite = profileSP;

@@ -9,7 +9,7 @@ public class PathScripts : MonoBehaviour {
     // Use this for initialization
     void Start () {
         // Resets the shared static flag each time a scene with this component starts.
-        isreadytospawn = false; ;
+        isreadytospawn = false;
     }
 
     void OnDrawGizmos()
@@ -35,14 +35,14 @@ public class PathScripts : MonoBehaviour {
 
 
         path = new Transform[allpath.Length-1];
-        int a = 0;
+        int index = 0;
 
         foreach (Transform p in allpath)
         {
             if (p != transform)
             {
-                path[a] = p;
-                a++;
+                path[index] = p;
+                index++;
 
             }
 
