@@ -8,7 +8,7 @@ public class LevelSelect : MonoBehaviour {
 
 	public GameObject[] ArrivalLevels;
 	[HideInInspector]
-	public int temp1,temp2,temp3;
+	public int unlockedLevels,temp2,temp3;
 	public Text[] ArrivalbestTime;
 	public GameObject ArrivalLevel;
 	public MainMenu mainmenuSR;
@@ -33,14 +33,14 @@ public class LevelSelect : MonoBehaviour {
             }
         
 
-		temp1 = PlayerPrefs.GetInt("ArrivalLevelNum");
+		unlockedLevels = PlayerPrefs.GetInt("ArrivalLevelNum");
 
 		// Levels below ArrivalLevelNum are treated as unlocked; the loop runs one past them, but
-		// the body acts only when i < temp1, so the last pass does nothing. With a value of 3,
-		// entries 0 to 2 are updated; the loop stops at the page's last entry.
-		for (int i = 0; i <= temp1 && i < ArrivalLevels.Length; i++)
+		// the body acts only when i < unlockedLevels, so the last pass does nothing. With a value
+		// of 3, entries 0 to 2 are updated; the loop stops at the page's last entry.
+		for (int i = 0; i <= unlockedLevels && i < ArrivalLevels.Length; i++)
 		{
-			if (temp1 > i)
+			if (unlockedLevels > i)
 			{
 				ArrivalLevels[i].transform.GetChild(1).gameObject.SetActive(true);
 				ArrivalLevels[i].transform.GetChild(2).gameObject.SetActive(false);
@@ -102,7 +102,7 @@ public class LevelSelect : MonoBehaviour {
 		{
 			// Only unlocked Arrival levels are stored; locked ids are ignored. This method never
 			// loads a scene in Arrival mode.
-			if (id < temp1)
+			if (id < unlockedLevels)
 			{
 				PlayerPrefs.SetInt("ArrivalLevelID", id);
 			}
