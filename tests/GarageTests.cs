@@ -5,7 +5,7 @@ using Xunit;
 public class GarageTests : GameTest
 {
 	[Fact]
-	public void G1_BrowsingShowsEachCarAndHidesTheArrowsAtTheEnds()
+	public void BrowsingShowsEachCarAndHidesTheArrowsAtTheEnds()
 	{
 		Player.Launch(null);
 		CarSelect garage = Find<CarSelect>();
@@ -34,7 +34,7 @@ public class GarageTests : GameTest
 	}
 
 	[Fact]
-	public void G2_BuyingTakesTheCoinsOrOpensTheCashStore()
+	public void BuyingTakesTheCoinsOrOpensTheCashStore()
 	{
 		Player.Launch(null);
 		CarSelect garage = Find<CarSelect>();
@@ -52,7 +52,7 @@ public class GarageTests : GameTest
 	}
 
 	[Fact]
-	public void G3_OnlyAnOwnedCarCanBeSelected()
+	public void OnlyAnOwnedCarCanBeSelected()
 	{
 		Player.Launch(null);
 		MainMenu menu = Find<MainMenu>();
@@ -65,7 +65,7 @@ public class GarageTests : GameTest
 	}
 
 	[Fact]
-	public void G4_ArrivalOpensTheLevelPageAndFreeModeLoadsPlay2()
+	public void ArrivalOpensTheLevelPageAndFreeModeLoadsPlay2()
 	{
 		Player.Launch(null);
 		Do("MainMenu.HometoSelMenu", "CarSelect.SelectCar", "CarSelect.ModeSelection Arrival");
@@ -89,7 +89,7 @@ public class GarageTests : GameTest
 	}
 
 	[Fact]
-	public void G5_ColourButtonPaintsTheSelectedCar()
+	public void ColourButtonPaintsTheSelectedCar()
 	{
 		Player.Launch(null);
 		Do("MainMenu.CustomizationMenu", "ChangeMaterials.changeCol 3");
@@ -99,7 +99,7 @@ public class GarageTests : GameTest
 	}
 
 	[Fact]
-	public void G6_ShowroomModelTurnsAroundThePoint()
+	public void ShowroomModelTurnsAroundThePoint()
 	{
 		Player.Launch(null);
 		Transform model = Obj("Showroom").transform;
@@ -109,7 +109,7 @@ public class GarageTests : GameTest
 	}
 
 	[Fact]
-	public void G7_MouseDragTurnsTheGarageCameraAndTheTurnDiesAway()
+	public void MouseDragTurnsTheGarageCameraAndTheTurnDiesAway()
 	{
 		Player.Launch(null);
 		Transform rig = Find<CameraController>().transform;

@@ -8,7 +8,7 @@ using Xunit;
 public class HomeTests : GameTest
 {
 	[Fact]
-	public void H1_FirstLaunchWritesDefaultsOnceAndShowsTheGuest()
+	public void FirstLaunchWritesDefaultsOnceAndShowsTheGuest()
 	{
 		Player.Launch(null);
 		Assert.Equal(200, Prefs("Tcoins"));
@@ -27,7 +27,7 @@ public class HomeTests : GameTest
 	}
 
 	[Fact]
-	public void H2_MenusOpenAndCloseAndEscapeGoesBack()
+	public void MenusOpenAndCloseAndEscapeGoesBack()
 	{
 		Player.Launch(null);
 		MainMenu menu = Find<MainMenu>();
@@ -68,7 +68,7 @@ public class HomeTests : GameTest
 	}
 
 	[Fact]
-	public void H3_SoundSettingsAreStoredAndShownAtTheNextHome()
+	public void SoundSettingsAreStoredAndShownAtTheNextHome()
 	{
 		Player.Launch(null);
 		MainMenu menu = Find<MainMenu>();
@@ -95,7 +95,7 @@ public class HomeTests : GameTest
 	}
 
 	[Fact]
-	public void H4_SteeringSwitchesBetweenTheTwoModes()
+	public void SteeringSwitchesBetweenTheTwoModes()
 	{
 		Player.Launch(null);
 		MainMenu menu = Find<MainMenu>();
@@ -110,7 +110,7 @@ public class HomeTests : GameTest
 	}
 
 	[Fact]
-	public void H5_VehiclesAreChargedOnceAndTheCashStoreOpensWhenShort()
+	public void VehiclesAreChargedOnceAndTheCashStoreOpensWhenShort()
 	{
 		Player.Launch(null);
 		MainMenu menu = Find<MainMenu>();
@@ -135,7 +135,7 @@ public class HomeTests : GameTest
 	}
 
 	[Fact]
-	public void H6_SignedInPlayerShowsNameAndPictureAndGuestsAreAskedToSignIn()
+	public void SignedInPlayerShowsNameAndPictureAndGuestsAreAskedToSignIn()
 	{
 		Player.Launch("Alice");
 		Do("wait 0.1");
@@ -158,7 +158,7 @@ public class HomeTests : GameTest
 	}
 
 	[Fact]
-	public void H7_PurchasePromptsShowUntilOk()
+	public void PurchasePromptsShowUntilOk()
 	{
 		Player.Launch(null);
 		MainMenu menu = Find<MainMenu>();
@@ -178,7 +178,7 @@ public class HomeTests : GameTest
 	}
 
 	[Fact]
-	public void H8_LevelLabelShowsTheChosenLevel()
+	public void LevelLabelShowsTheChosenLevel()
 	{
 		Player.Launch(null);
 		PlayerPrefs.SetInt("ArrivalLevelNum", 20);
@@ -190,7 +190,7 @@ public class HomeTests : GameTest
 	}
 
 	[Fact]
-	public void H9_LinksOpenTheirAddressesAndQuitEndsTheGame()
+	public void LinksOpenTheirAddressesAndQuitEndsTheGame()
 	{
 		Player.Launch(null);
 		Do("MainMenu.showPrivacyMenu", "MainMenu.MoreApp", "MainMenu.GameAds1", "MainMenu.GameAds2");
@@ -201,7 +201,7 @@ public class HomeTests : GameTest
 	}
 
 	[Fact]
-	public void H10_BackFromALevelOpensTheLevelPage()
+	public void BackFromALevelOpensTheLevelPage()
 	{
 		Player.Launch(null);
 		Play(1);
@@ -213,7 +213,7 @@ public class HomeTests : GameTest
 	}
 
 	[Fact]
-	public void H11_HomeShowsItsAdsUnlessRemoved()
+	public void HomeShowsItsAdsUnlessRemoved()
 	{
 		Player.Launch(null);
 		Do("key Escape");
@@ -231,7 +231,7 @@ public class HomeTests : GameTest
 	}
 
 	[Fact]
-	public void H12_LoadLevelLoadsTheSceneOfThatBuildIndex()
+	public void LoadLevelLoadsTheSceneOfThatBuildIndex()
 	{
 		Player.Launch(null);
 		Do("MainMenu.LoadLevel 1");

@@ -6,7 +6,7 @@ using Xunit;
 public class PlayTests : GameTest
 {
 	[Fact]
-	public void P1_LevelIsSetUpByModeCarAndStoredSettings()
+	public void LevelIsSetUpByModeCarAndStoredSettings()
 	{
 		Player.Launch(null);
 		PlayerPrefs.SetInt("CarID", 1);
@@ -30,7 +30,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void P2_TutorialHoldsTheStartForFiveSeconds()
+	public void TutorialHoldsTheStartForFiveSeconds()
 	{
 		Player.Launch(null);
 		LevelManager level = Play(0);
@@ -51,7 +51,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void P3_HudShowsLevelHealthNitroDistanceAndSpeed()
+	public void HudShowsLevelHealthNitroDistanceAndSpeed()
 	{
 		Player.Launch(null);
 		LevelManager level = Play(1);
@@ -75,7 +75,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void P4_PauseAndResumeByButtonAndByEscape()
+	public void PauseAndResumeByButtonAndByEscape()
 	{
 		Player.Launch(null);
 		LevelManager level = Play(1);
@@ -95,7 +95,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void P5_InGameSettingsAreStoredAndAppliedToTheCar()
+	public void InGameSettingsAreStoredAndAppliedToTheCar()
 	{
 		Player.Launch(null);
 		LevelManager level = Play(1);
@@ -113,7 +113,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void P6_TimerCountsDownAndFreeModeCountsUp()
+	public void TimerCountsDownAndFreeModeCountsUp()
 	{
 		Player.Launch(null);
 		Play(1);
@@ -127,7 +127,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void P7_TimeOutPromptsToContinueThenFails()
+	public void TimeOutPromptsToContinueThenFails()
 	{
 		Player.Launch(null);
 		LevelManager level = Play(1);
@@ -165,7 +165,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void P8_FinishShowsTheCompleteMenuAndStoresStarsUnlockAndBestTime()
+	public void FinishShowsTheCompleteMenuAndStoresStarsUnlockAndBestTime()
 	{
 		Player.Launch(null);
 		PlayerPrefs.SetInt("ArrivalLevelNum", 2);
@@ -192,7 +192,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void P9_RewardsAreShownAndCreditedAndCanBeDoubled()
+	public void RewardsAreShownAndCreditedAndCanBeDoubled()
 	{
 		Player.Launch("Alice");
 		LevelManager level = Play(1);
@@ -217,7 +217,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void P10_NextLevelRetryHomeAndLevelPage()
+	public void NextLevelRetryHomeAndLevelPage()
 	{
 		Player.Launch(null);
 		PlayerPrefs.SetInt("ArrivalLevelNum", 3);
@@ -245,7 +245,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void P11_LevelButtons()
+	public void LevelButtons()
 	{
 		Player.Launch(null);
 		LevelManager level = Play(1);
@@ -280,7 +280,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void P12_RammingRivalsWrecksThemAndTheLastCompletesTheLevel()
+	public void RammingRivalsWrecksThemAndTheLastCompletesTheLevel()
 	{
 		Player.Launch(null);
 		PlayerPrefs.SetInt("ArrivalLevelNum", 2);
@@ -308,7 +308,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void P13_CheckpointGatesCountInOrderAndRevealTheNext()
+	public void CheckpointGatesCountInOrderAndRevealTheNext()
 	{
 		Player.Launch(null);
 		PlayerPrefs.SetInt("CkPointLevelID", 1);
@@ -331,7 +331,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void P14_BrokenPropHidesThenReturnsInPlace()
+	public void BrokenPropHidesThenReturnsInPlace()
 	{
 		Player.Launch(null);
 		Play(1);
@@ -348,7 +348,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void P15_RivalWheelsFollowTheirColliders()
+	public void RivalWheelsFollowTheirColliders()
 	{
 		Player.Launch(null);
 		LevelManager level = Play(1);
@@ -362,7 +362,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void P16_MinimapFollowsTheChosenCar()
+	public void MinimapFollowsTheChosenCar()
 	{
 		Player.Launch(null);
 		PlayerPrefs.SetInt("CarID", 1);
@@ -376,7 +376,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void P17_PathGizmosDrawThePointsAndTheLinesBetween()
+	public void PathGizmosDrawThePointsAndTheLinesBetween()
 	{
 		Player.Launch(null);
 		Play(1);
@@ -389,7 +389,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void P18_AdMobInterstitialsAreRequestedShownRenewedAndDestroyed()
+	public void AdMobInterstitialsAreRequestedShownRenewedAndDestroyed()
 	{
 		Player.Launch(null);
 		string[] ads = { "play-interstitial", "level-interstitial", "exit-interstitial" };

@@ -3,7 +3,7 @@ using ChartboostSDK;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the jobs rest on, each branch once.</summary>
+/// <summary>The rules the game rests on, each branch once.</summary>
 public class RuleTests : GameTest
 {
 	[Theory]
