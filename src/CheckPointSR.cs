@@ -36,8 +36,8 @@ public class CheckPointSR : MonoBehaviour
                             SoundController.Static.playOnCheckPointSound();
                         }
                         this.ischecked = true;
-                        base.transform.GetComponent<MeshRenderer>().enabled = false;
-                        base.transform.GetChild(0).GetComponent<MeshRenderer>().enabled = false;
+                        transform.GetComponent<MeshRenderer>().enabled = false;
+                        transform.GetChild(0).GetComponent<MeshRenderer>().enabled = false;
                         // HUD markers are offset by 5 in checkPointBG, so gate 1 maps to child 6.
                         if (this.checkptmanager.checkPointBG.transform.GetChild(checkpointNo + 5) != null)
                         {
@@ -67,9 +67,9 @@ public class CheckPointSR : MonoBehaviour
                     if (this.checkptmanager.checkpoints[PlayerPrefs.GetInt("ParkingLevelID")].transform.GetChild(this.checkpointNo - 1).GetComponent<CheckPointSR>().ischecked)
                     {
                         this.ischecked = true;
-                        base.transform.GetComponent<MeshRenderer>().enabled = false;
-                        base.transform.GetChild(0).GetComponent<MeshRenderer>().enabled = false;
-                        base.transform.GetComponent<bl_MiniMapItem>().enabled = false;
+                        transform.GetComponent<MeshRenderer>().enabled = false;
+                        transform.GetChild(0).GetComponent<MeshRenderer>().enabled = false;
+                        transform.GetComponent<bl_MiniMapItem>().enabled = false;
 
                         if (this.checkpointNo == this.checkptmanager.checkpoints[PlayerPrefs.GetInt("ParkingLevelID")].transform.childCount - 1)      // final child count
                         {
@@ -92,8 +92,8 @@ public class CheckPointSR : MonoBehaviour
                 {
                     SoundController.Static.playOnCheckPointSound();
                     this.ischecked = true;
-                    base.transform.GetComponent<MeshRenderer>().enabled = false;
-                    base.transform.GetChild(0).GetComponent<MeshRenderer>().enabled = false;
+                    transform.GetComponent<MeshRenderer>().enabled = false;
+                    transform.GetChild(0).GetComponent<MeshRenderer>().enabled = false;
                     if (this.checkptmanager.checkPointBG.transform.GetChild(checkpointNo + 5) != null)
                     {
                         this.checkptmanager.checkPointBG.transform.GetChild(checkpointNo + 5).gameObject.SetActive(false);

@@ -890,7 +890,7 @@ public class LevelManager : MonoBehaviour {
             AllStars[1].SetActive(true);
             AllStars[2].SetActive(true);
             jobdoneTXTObj[2].gameObject.SetActive(true);
-            Jobsdone[2].gameObject.SetActive(true);
+            Jobsdone[2].SetActive(true);
         }
         else if (finishlineObj.StarCounter == 2)
         {
@@ -898,7 +898,7 @@ public class LevelManager : MonoBehaviour {
             AllStars[1].SetActive(true);
             AllStars[2].SetActive(false);
             jobdoneTXTObj[1].gameObject.SetActive(true);
-            Jobsdone[1].gameObject.SetActive(true);
+            Jobsdone[1].SetActive(true);
         }
         else if (finishlineObj.StarCounter == 1)
         {
@@ -906,7 +906,7 @@ public class LevelManager : MonoBehaviour {
             AllStars[1].SetActive(false);
             AllStars[2].SetActive(false);
             jobdoneTXTObj[0].gameObject.SetActive(true);
-            Jobsdone[0].gameObject.SetActive(true);
+            Jobsdone[0].SetActive(true);
         }
         else if (finishlineObj.StarCounter == 0)
         {
