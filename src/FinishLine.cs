@@ -399,7 +399,7 @@ public class FinishLine : MonoBehaviour
             {
 
                 seconds += Time.deltaTime;
-                _text.text = string.Format("{0:00}:{1:00}", minutes, seconds);
+                _text.text = string.Format("{0:00}:{1:00}", minutes, (int)seconds);
                 _text2.text = string.Format(":{0:00}", Mathf.Abs(milliseconds));
             }
             // milliseconds is display only. It falls from 60 at 500 per second, so it wraps every
@@ -420,8 +420,8 @@ public class FinishLine : MonoBehaviour
 
         if (LevelManager.StaticInstance.isReadytoGo && !finishtext.activeSelf && !levelcomptobj.activeSelf && !LevelManager.StaticInstance.isAdsOpened)
         {
-            // At zero seconds a minute is borrowed (1:00 becomes 0:60). At 0:00 the timer clamps,
-            // and Update then sees the time as expired.
+            // At zero seconds a minute is borrowed (1:00 becomes 0:60, shown as 00:59). At 0:00 the
+            // timer clamps, and Update then sees the time as expired. The clock shows whole seconds.
             if (seconds <= 0)
             {
                 if (minutes > 0)
@@ -434,7 +434,7 @@ public class FinishLine : MonoBehaviour
                     seconds = 0;
                     minutes = 0;
                 }
-                _text.text = string.Format("{0:00}:{1:00}", minutes, seconds);
+                _text.text = string.Format("{0:00}:{1:00}", minutes, Mathf.Min((int)seconds, 59));
                 _text2.text = string.Format(":{0:00}", Mathf.Abs(milliseconds));
 
             }
@@ -442,7 +442,7 @@ public class FinishLine : MonoBehaviour
             {
 
                 seconds -= Time.deltaTime;
-                _text.text = string.Format("{0:00}:{1:00}", minutes, seconds);
+                _text.text = string.Format("{0:00}:{1:00}", minutes, (int)seconds);
                 _text2.text = string.Format(":{0:00}", Mathf.Abs(milliseconds));
             }
 

@@ -200,6 +200,7 @@ namespace UnityEngine
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static float Abs(float f) { return Math.Abs(f); }
+		public static int Min(int a, int b) { return a < b ? a : b; }
 	}
 
 	public static class Random

@@ -117,8 +117,10 @@ public class PlayTests : GameTest
 	{
 		Player.Launch(null);
 		Play(1);
-		Do("wait 1");
+		Do("wait 0.5");
 		Assert.Equal("00:59", Find<FinishLine>()._text.text);
+		Do("wait 1");
+		Assert.Equal("00:58", Find<FinishLine>()._text.text);
 
 		Player.Launch(null);
 		Play(0, mode: 4);
