@@ -386,7 +386,7 @@ public class FinishLine : MonoBehaviour
         // The timer runs only after the start signal, before the finish, and while no ad is open.
         if (LevelManager.StaticInstance.isReadytoGo && !finishtext.activeSelf && !levelcomptobj.activeSelf && !LevelManager.StaticInstance.isAdsOpened)
         {
-            // The seconds value rolls into the next minute once it reaches 60.
+            // The seconds value rolls into the next minute once it reaches 60; the frame that reaches 60 shows 59.
             if (seconds >= 60)
             {
                 seconds = 0;
@@ -399,7 +399,7 @@ public class FinishLine : MonoBehaviour
             {
 
                 seconds += Time.deltaTime;
-                _text.text = string.Format("{0:00}:{1:00}", minutes, (int)seconds);
+                _text.text = string.Format("{0:00}:{1:00}", minutes, Mathf.Min((int)seconds, 59));
                 _text2.text = string.Format(":{0:00}", Mathf.Abs(milliseconds));
             }
             // milliseconds is display only. It falls from 60 at 500 per second, so it wraps every

@@ -126,6 +126,14 @@ public class PlayTests : GameTest
 		Play(0, mode: 4);
 		Do("wait 2");
 		Assert.Equal("01:02", Find<FinishLine>()._text.text);
+		// Frame by frame across the minute: the frame that reaches 60 seconds still reads 01:59.
+		Do("wait 57.8");
+		for (int frame = 0; frame < 20; frame++)
+		{
+			Do("wait 0.02");
+			Assert.NotEqual("01:60", Find<FinishLine>()._text.text);
+		}
+		Assert.Equal("02:00", Find<FinishLine>()._text.text);
 	}
 
 	[Fact]
